@@ -4,8 +4,6 @@ using SDK.Api;
 using SDK.Common;
 using UnityEngine;
 using UnityEngine.Advertisements;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 
 public class MenuControl : MonoBehaviour
 {
