@@ -120,7 +120,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Transform transform { get { return gameObject.transform; } }
-        public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         internal virtual Component Copy() { return (Component)MemberwiseClone(); }
     }
 
@@ -229,7 +228,7 @@ namespace UnityEngine
         // The key is down during the next frame only.
         public static void Press(KeyCode key) { Input.down = key; }
 
-        // Takes a prefab out of the scene: it is only there once cloned.
+        // Takes the object and its children out of the scene: a prefab is only there once cloned, a destroyed object no more.
         public static GameObject Prefab(GameObject g)
         {
             g.inScene = false;
@@ -249,7 +248,7 @@ namespace UnityEngine
                 b.started = true;
                 Call(b, "Start", null);
             }
-            foreach (var b in Live<MonoBehaviour>()) Call(b, "Update", null);
+            foreach (var b in Live<MonoBehaviour>().Where(b => b.started)) Call(b, "Update", null);
             foreach (var b in Live<MonoBehaviour>()) b.RunInvokes();
             destroys = destroys.Select(d => new KeyValuePair<GameObject, float>(d.Key, d.Value - Time.deltaTime)).ToList();
             foreach (var d in destroys.Where(d => d.Value <= 0).ToList()) Prefab(d.Key);

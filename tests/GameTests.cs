@@ -50,9 +50,12 @@ public class GameTests
         {
             Run("move " + x + " 0", "wait 0.1");
             ClearWave();
-            Run("wait 0.1");
-            ClearWave();
         }
+    }
+
+    static void Lose()
+    {
+        for (int i = 0; i < 10; i++) PlayerControl.Instance.Hit();
     }
 
     static float PlayerHealth { get { return PlayerControl.Instance._mau.Mau.fillAmount; } }
@@ -162,6 +165,9 @@ public class GameTests
         Run("wait 1.5");
         Assert.DoesNotContain(dead, Engine.objects);
         Assert.Single(enemies.Intersect(Engine.objects));
+        Run("hit", "hit", "hit", "wait 3");
+        Assert.Equal(2, GameManager.Instance.ListEnemy.Count);
+        Assert.All(GameManager.Instance.ListEnemy, e => Assert.InRange(e.transform.position.x, 2.4f, 3.6f));
     }
 
     [Fact]
@@ -209,7 +215,7 @@ public class GameTests
     public void TheEndPanelShowsItsAdsThenChangesScene()
     {
         Level("a");
-        for (int i = 0; i < 10; i++) PlayerControl.Instance.Hit();
+        Lose();
         Run("tap Over replay", "wait 0.1");
         Assert.Equal(1, Application.loadedLevel);
         Assert.False(Shows("Over"));
@@ -220,7 +226,7 @@ public class GameTests
         Assert.Contains("ad shown: next_level", Said);
         Run("wait 0.1");
         Assert.Equal(2, Application.loadedLevel);
-        for (int i = 0; i < 10; i++) PlayerControl.Instance.Hit();
+        Lose();
         Run("wait 0.1", "tap Over Home", "wait 0.1");
         Assert.Contains("ad shown: back_to_menu", Said);
         Assert.Equal(0, Application.loadedLevel);
@@ -231,7 +237,7 @@ public class GameTests
     public void HomeBeforeItsAdLoadsGoesStraightToTheMenu()
     {
         Level("a");
-        for (int i = 0; i < 10; i++) PlayerControl.Instance.Hit();
+        Lose();
         Run("tap Over Home", "wait 0.04");
         Assert.Equal(0, Application.loadedLevel);
         Assert.DoesNotContain("ad shown: back_to_menu", Said);
