@@ -78,7 +78,7 @@ public static class Program
         Vector3 at = p.transform.position;
         GameManager gm = GameManager.Instance;
         enemy = gm.ListEnemy.OrderBy(e => Distance(e.transform.position, at)).FirstOrDefault();
-        BossControl boss = gm.bioss != null ? gm.bioss : gm.noss;
+        BossControl boss = Boss(gm);
         if (enemy != null) enemy.GetComponent<EnemyControl>().hit(at, 1);
         else if (boss.gameObject.activeSelf) boss.hit(1);
         else Console.WriteLine("nothing to hit");
@@ -99,7 +99,7 @@ public static class Program
         var p = PlayerControl.Instance;
         Console.WriteLine("player " + p.transform.position + ", health " + Round(p._mau.Mau.fillAmount * p.hp)
             + ", _isMission " + p._isMission + ", manal " + Round(p.manal));
-        BossControl boss = gm.bioss != null ? gm.bioss : gm.noss;
+        BossControl boss = Boss(gm);
         Console.WriteLine("boss " + (boss.gameObject.activeSelf ? "shown" : "hidden") + ", health " + Round(boss._mau.Mau.fillAmount * boss.hp) + ", " + boss.transform.position);
         var shown = new[] { "PausePanel", "Over", "Win", "Lose", "Next" }.Where(n => GameObject.Find(n) != null);
         Console.WriteLine("shows: " + string.Join(", ", shown));
@@ -219,6 +219,9 @@ public static class Program
     {
         return Engine.objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(c => c != null);
     }
+
+    // The level's boss: bioss where it is set, else noss.
+    static BossControl Boss(GameManager gm) { return gm.bioss != null ? gm.bioss : gm.noss; }
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 

@@ -175,10 +175,7 @@ namespace UnityEngine
 
         internal void RunInvokes()
         {
-            invokes = invokes.Select(i => new KeyValuePair<string, float>(i.Key, i.Value - Time.deltaTime)).ToList();
-            var due = invokes.Where(i => i.Value <= 0).ToList();
-            invokes.RemoveAll(i => i.Value <= 0);
-            foreach (var i in due) Engine.Call(this, i.Key, null);
+            foreach (var name in Engine.Due(ref invokes)) Engine.Call(this, name, null);
         }
     }
 
@@ -250,13 +247,20 @@ namespace UnityEngine
             }
             foreach (var b in Live<MonoBehaviour>().Where(b => b.started)) Call(b, "Update", null);
             foreach (var b in Live<MonoBehaviour>()) b.RunInvokes();
-            destroys = destroys.Select(d => new KeyValuePair<GameObject, float>(d.Key, d.Value - Time.deltaTime)).ToList();
-            foreach (var d in destroys.Where(d => d.Value <= 0).ToList()) Prefab(d.Key);
-            destroys.RemoveAll(d => d.Value <= 0);
+            foreach (var g in Due(ref destroys)) Prefab(g);
             foreach (var a in Live<Animator>()) a.Advance(Time.deltaTime);
             LeanTween.Advance(Time.deltaTime);
             Input.down = null;
             if (next != null) Load(next.Value);
+        }
+
+        // Counts the timers down by the frame's scaled time and takes out those that are due.
+        internal static List<T> Due<T>(ref List<KeyValuePair<T, float>> timers)
+        {
+            timers = timers.Select(d => new KeyValuePair<T, float>(d.Key, d.Value - Time.deltaTime)).ToList();
+            var due = timers.Where(d => d.Value <= 0).Select(d => d.Key).ToList();
+            timers.RemoveAll(d => d.Value <= 0);
+            return due;
         }
 
         static void Load(int index)
