@@ -243,6 +243,7 @@ public class BossControl : MonoBehaviour
     void Move()
     {
 
+        _isIdle = false;
         _ani.Play("move", 0, 0);
 
         // typeAttack is in [0, rnd). Values 0–2 chase the player, and 3 or above walk to a random

@@ -16,7 +16,8 @@ public class ManaUIControl : MonoBehaviour
     {
         Mau.fillAmount = x;
         // The fill set above is then overwritten by a 10-second tween from 0 to 1 that also
-        // refills the player's mana.
+        // refills the player's mana. An earlier refill still running is cancelled first.
+        LeanTween.cancel(gameObject);
         LeanTween.value(gameObject, ChangMana, 0, 1, 10);
     }
 

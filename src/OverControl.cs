@@ -51,12 +51,11 @@ public class OverControl : MonoBehaviour
 
     public void Home()
     {
-        // A loaded ad delays the scene change until the ad is dismissed or fails. Clearing the
-        // flag makes a second tap load the menu directly.
+        // A loaded ad delays the scene change until the ad is dismissed or fails. The flag stays
+        // set, so HandleAdError still loads the menu when the ad fails to show.
         if (isLoadedBackToMenu)
         {
             interAdControl.showAds("back_to_menu");
-            isLoadedBackToMenu = false;
         }
         else
         {
@@ -78,7 +77,6 @@ public class OverControl : MonoBehaviour
         if (isLoadedNextLevel)
         {
             interAdControl.showAds("next_level");
-            isLoadedNextLevel = false;
         }
         else
         {

@@ -13,6 +13,7 @@ public static class LeanTween
 {
     internal class Tween
     {
+        public GameObject gameObject;
         public Action<float> callback;
         public float from, to, time, elapsed;
     }
@@ -21,7 +22,12 @@ public static class LeanTween
 
     public static void value(GameObject gameObject, Action<float> callback, float from, float to, float time)
     {
-        tweens.Add(new Tween { callback = callback, from = from, to = to, time = time });
+        tweens.Add(new Tween { gameObject = gameObject, callback = callback, from = from, to = to, time = time });
+    }
+
+    public static void cancel(GameObject gameObject)
+    {
+        tweens.RemoveAll(t => t.gameObject == gameObject);
     }
 
     // Runs in scaled time and ends on the last value.

@@ -249,7 +249,11 @@ public class GameTests
         Level("a");
         Run("tap ManaBar Change 0", "wait 5");
         Assert.InRange(PlayerControl.Instance.manal, 0.45f, 0.55f);
-        Run("wait 5.1");
+        // Spent again mid-refill: the earlier refill is cancelled, one runs.
+        Run("tap ManaBar Change 0", "wait 3");
+        Assert.InRange(PlayerControl.Instance.manal, 0.25f, 0.35f);
+        Assert.Single((System.Collections.IList)typeof(LeanTween).GetField("tweens", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
+        Run("wait 7.1");
         Assert.Equal(1, PlayerControl.Instance.manal);
         Assert.Equal(1, GameObject.Find("ManaBar").GetComponent<UISprite>().fillAmount);
     }
