@@ -64,7 +64,6 @@ public class BossControl : MonoBehaviour
             {
 
                 CancelInvoke("Move");
-                _isIdle = false;
                 Move();
             }
         }
